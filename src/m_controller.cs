@@ -177,7 +177,11 @@ public class m_controller : MonoBehaviour {
 		PlayerPrefs.SetInt ("s_p", level);
 	}
 	public void show_hint() {
-		give_rewards ();
+		if (rewardBasedVideo_admob.IsLoaded ()) {
+			rewardBasedVideo_admob.Show ();
+		} else if (Advertisement.IsReady ("rewardedVideo")) {
+			ShowRewardedAd ();
+		}
 	}
 
 	public void nextlevel() {
@@ -212,6 +216,7 @@ public class m_controller : MonoBehaviour {
 			delta_time = Time.time;
 		}
 
+		current_subhint = 0;
 		assign_hints ();
 
 		// Taken again on every level because the skip button and the minigame belong to the level
@@ -427,9 +432,11 @@ public class m_controller : MonoBehaviour {
             give_rewards ();
         } else if (result == ShowResult.Skipped) {
             Debug.LogWarning ("Video was skipped - Do NOT reward the player");
+            skip_minigame_id = 0;
 
         } else if (result == ShowResult.Failed) {
             Debug.LogError ("Video failed to show. ");
+            skip_minigame_id = 0;
         }
     }
 
@@ -541,10 +548,13 @@ public class m_controller : MonoBehaviour {
 
     /// <summary>
     /// A rewarded video can be shown only once per load, so a new one is requested as soon as the
-    /// current one closes.
+    /// current one closes; one closed without a reward skips nothing later.
     /// </summary>
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
+        if (!admob_reward_give) {
+            skip_minigame_id = 0;
+        }
         RequestRewardBasedVideo();
     }
 
@@ -565,9 +575,10 @@ public class m_controller : MonoBehaviour {
 
     /// <summary>
     /// RewardBasedVideoAd.Instance is a singleton that outlives this scene, so the handlers are
-    /// removed here to stop it calling a destroyed controller.
+    /// removed here to stop it calling a destroyed controller; this scene's interstitial is released.
     /// </summary>
     public void OnDestroy() {
+        this.interstitial.Destroy ();
 
         this.rewardBasedVideo_admob.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
         // Called when an ad request failed to load.
@@ -586,7 +597,7 @@ public class m_controller : MonoBehaviour {
 
 	/// <summary>
 	/// The id has to be set before the ad is shown, because give_rewards reads it when the reward
-	/// comes in.
+	/// comes in; with no video ready it goes back to 0.
 	/// </summary>
 	public void skip_minigame_lvl3() {
 		skip_minigame_id = 1;
@@ -595,6 +606,8 @@ public class m_controller : MonoBehaviour {
 			rewardBasedVideo_admob.Show ();
 		} else if (Advertisement.IsReady ("rewardedVideo")) {
 			ShowRewardedAd ();
+		} else {
+			skip_minigame_id = 0;
 		}
 	}
 }

@@ -51,8 +51,8 @@ public class mover : MonoBehaviour {
 			if(y > x_y_limits.w) {
 				y = x_y_limits.w;
 			}
-			// Fires on_drag_once at most once per press, and only when limits is on.
-			if (x_self != x_start || y_self != y_start) {
+			// Fires on_drag_once at most once per press, once the pointer has moved, and only when limits is on.
+			if (Camera.main.ScreenToWorldPoint (Input.mousePosition).x != x_start || Camera.main.ScreenToWorldPoint (Input.mousePosition).y != y_start) {
 				if(stop_funct == false) {
 					stop_funct = true;
 					if(on_drag_once != null) {

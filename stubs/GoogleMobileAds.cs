@@ -1,6 +1,6 @@
 // Stand-in for Google Mobile Ads (AdMob): a load fills unless AdRequest.fill is off, shows play
 // nothing and are reported as log lines; the rewarded video raises its events in the order the
-// network does and is no longer loaded after a show.
+// network does, pays out unless watched is off, and is no longer loaded after a show.
 using System;
 using UnityEngine;
 
@@ -34,10 +34,13 @@ namespace GoogleMobileAds.Api {
 			loaded = false;
 			Debug.Log ("AdMob interstitial shown");
 		}
+
+		public void Destroy () => loaded = false;
 	}
 
 	public class RewardBasedVideoAd {
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd ();
+		public static bool watched = true;
 		bool loaded;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -60,7 +63,9 @@ namespace GoogleMobileAds.Api {
 			Debug.Log ("AdMob rewarded video shown");
 			OnAdOpening?.Invoke (this, EventArgs.Empty);
 			OnAdStarted?.Invoke (this, EventArgs.Empty);
-			OnAdRewarded?.Invoke (this, new Reward { Type = "reward", Amount = 1 });
+			if (watched) {
+				OnAdRewarded?.Invoke (this, new Reward { Type = "reward", Amount = 1 });
+			}
 			OnAdClosed?.Invoke (this, EventArgs.Empty);
 		}
 	}

@@ -17,6 +17,7 @@ public class game_test {
 	public game_test () {
 		PlayerPrefs.DeleteAll ();
 		AdRequest.fill = true;
+		RewardBasedVideoAd.watched = true;
 		Advertisement.fill = true;
 		Advertisement.result = ShowResult.Finished;
 		Application.quit_asked = false;
@@ -104,7 +105,10 @@ public class jobs : game_test {
 
 	[Fact]
 	public void drag_moves_the_chip_by_the_pointer_offset () {
-		run ("click play", "drag chip 0 0 1 0.5");
+		// Held without moving, it stays and drags nothing.
+		run ("click play", "drag chip 1 0 1 0");
+		Assert.Equal (0, count ("chip: on_drag_once"));
+		run ("drag chip 0 0 1 0.5");
 		Assert.Equal (new Vector3 (1.5f, 0.5f, 1), find ("chip").transform.position);
 		Assert.Equal (1, count ("chip: on_drag_once"));
 	}
@@ -150,6 +154,12 @@ public class jobs : game_test {
 	public void admob_reward_skips_the_minigame_in_the_next_polling_update () {
 		PlayerPrefs.SetInt ("s_p", 2);
 		run ("click play");
+		// A video closed early skips nothing, now or at the next hint.
+		RewardBasedVideoAd.watched = false;
+		run ("click skip_btn_level_three");
+		RewardBasedVideoAd.watched = true;
+		run ("click hint");
+		Assert.NotNull (find ("mini_game_go"));
 		find ("skip_btn_level_three").GetComponent<Button> ().onClick.Invoke ();
 		Assert.NotNull (find ("mini_game_go"));
 		Time.run_for (1);

@@ -54,6 +54,10 @@ public class rules : game_test {
 		Assert.Equal ("Подсказка 1/2", head ());
 		run ("send controller destroy_hint 4", "send controller destroy_hint 5", "click hint");
 		Assert.Equal ("Осталось ввести полученый код", hint_text ());
+		// The next level's first hint starts at its first sub-hint.
+		run ("send controller game_over", "send controller nextlevel", "send controller destroy_hint 0", "send controller destroy_hint 1", "send controller destroy_hint 2", "click hint");
+		run ("send controller game_over", "send controller nextlevel", "click hint");
+		Assert.Equal ("Подсказка 1/3", head ());
 	}
 
 	[Fact]
@@ -83,9 +87,16 @@ public class rules : game_test {
 		foreach (var result in new[] { ShowResult.Skipped, ShowResult.Failed }) {
 			Advertisement.result = result;
 			run ("click skip_btn_level_three");
+			// The next hint is a hint, not a skip.
+			Advertisement.result = ShowResult.Finished;
+			run ("click hint");
 			Assert.NotNull (find ("mini_game_go"));
 		}
-		Advertisement.result = ShowResult.Finished;
+		Advertisement.fill = false;
+		run ("send controller skip_minigame_lvl3");
+		Advertisement.fill = true;
+		run ("send controller show_hint");
+		Assert.NotNull (find ("mini_game_go"));
 		run ("click skip_btn_level_three");
 		Assert.Null (find ("mini_game_go"));
 	}
