@@ -560,9 +560,6 @@ public class m_controller : MonoBehaviour {
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-
         admob_reward_give = true;
     }
 

@@ -17,10 +17,7 @@ namespace GoogleMobileAds.Api {
 		public string Message;
 	}
 
-	public class Reward : EventArgs {
-		public string Type;
-		public double Amount;
-	}
+	public class Reward : EventArgs {}
 
 	public class InterstitialAd {
 		bool loaded;
@@ -64,7 +61,7 @@ namespace GoogleMobileAds.Api {
 			OnAdOpening?.Invoke (this, EventArgs.Empty);
 			OnAdStarted?.Invoke (this, EventArgs.Empty);
 			if (watched) {
-				OnAdRewarded?.Invoke (this, new Reward { Type = "reward", Amount = 1 });
+				OnAdRewarded?.Invoke (this, new Reward ());
 			}
 			OnAdClosed?.Invoke (this, EventArgs.Empty);
 		}
