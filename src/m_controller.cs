@@ -485,28 +485,26 @@ public class m_controller : MonoBehaviour {
 
             win_hint.SetActive (true);
 
-        int correct_subhint_object = 0;
-        int same_id_count = 0;
+        int hint_row = 0;
         // The current row is the number of solved rows counted from the start without a gap; the
         // last row is never counted, so the index stays inside the table. Example: flags
         // {true,true,false,...} select row 2.
         for (int i = 0; i < hint_status.Length - 1; i++) {
             if (hint_status [i] == true) {
-                same_id_count ++;
+                hint_row ++;
             } else {
                 break;
             }
         }
-        correct_subhint_object = same_id_count;
 
         // Sub-hint count of the row: 3, or 2 when column 2 is empty, or 1 when column 1 is empty.
         int subhint = 3;
 
-        if (hints_text [correct_subhint_object, 2].Length == 0) {
+        if (hints_text [hint_row, 2].Length == 0) {
             subhint = 2;
         }
 
-        if (hints_text [correct_subhint_object, 1].Length == 0) {
+        if (hints_text [hint_row, 1].Length == 0) {
             subhint = 1;
         }
         if (Application.systemLanguage == SystemLanguage.Russian || Application.systemLanguage == SystemLanguage.Ukrainian || Application.systemLanguage == SystemLanguage.Belarusian) {
@@ -514,8 +512,8 @@ public class m_controller : MonoBehaviour {
         } else {
             head_text.text = "提示 " + (current_subhint + 1) + "/" + subhint;
         }
-        tx.text = hints_text [correct_subhint_object, current_subhint];
-        tx2.text = hints_text [correct_subhint_object, current_subhint];
+        tx.text = hints_text [hint_row, current_subhint];
+        tx2.text = hints_text [hint_row, current_subhint];
         // Each reward moves one sub-hint forward and then stays on the last one. Example: with 2
         // sub-hints, rewards show 1/2, then 2/2, then 2/2 again.
         current_subhint++;
