@@ -24,7 +24,7 @@ public class m_controller : MonoBehaviour {
 
 	AudioSource[] a_s;
 
-	float delta_time;
+	float cooldown_start;
 
 	public GameObject btn;
 
@@ -66,7 +66,7 @@ public class m_controller : MonoBehaviour {
 	void Start () {
 		// Start time of the interstitial cooldown; an interstitial is shown only after more than
 		// 300 seconds have passed since this value.
-		delta_time = Time.time;
+		cooldown_start = Time.time;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID");
 		g1_anim = gate_1.GetComponent<Animator> ();
@@ -207,13 +207,13 @@ public class m_controller : MonoBehaviour {
 
 		// AdMob is tried first and Unity Ads is the fallback; the timer is reset even if neither
 		// network has an ad ready.
-		if (Time.time - delta_time > 300) {
+		if (Time.time - cooldown_start > 300) {
 			if (interstitial.IsLoaded ()) {
 				show_admob_ad ();
 			} else {
 				Advertisement.Show ();
 			}
-			delta_time = Time.time;
+			cooldown_start = Time.time;
 		}
 
 		current_subhint = 0;
@@ -232,13 +232,13 @@ public class m_controller : MonoBehaviour {
 	}
 
 	public void exit_menu() {
-		if (Time.time - delta_time > 300) {
+		if (Time.time - cooldown_start > 300) {
 			if (interstitial.IsLoaded ()) {
 				show_admob_ad ();
 			} else {
 				Advertisement.Show ();
 			}
-			delta_time = Time.time;
+			cooldown_start = Time.time;
 		}
 		SceneManager.LoadScene(0);
 	}
