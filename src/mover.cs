@@ -36,8 +36,8 @@ public class mover : MonoBehaviour {
 
 	void OnMouseDrag() {
 		float x, y;
-		x = (x_self) - ((x_start) - Camera.main.ScreenToWorldPoint (Input.mousePosition).x);
-		y = (y_self) - ((y_start) - Camera.main.ScreenToWorldPoint (Input.mousePosition).y);
+		x = x_self - (x_start - Camera.main.ScreenToWorldPoint (Input.mousePosition).x);
+		y = y_self - (y_start - Camera.main.ScreenToWorldPoint (Input.mousePosition).y);
 		if (limits) {
 			if(x < x_y_limits.x) {
 				x = x_y_limits.x;
@@ -61,7 +61,7 @@ public class mover : MonoBehaviour {
 				}
 			}
 		}
-		transform.position = new Vector3 ((x), (y), z_self);
+		transform.position = new Vector3 (x, y, z_self);
 	}
 
 	void OnMouseUp() {
