@@ -43,13 +43,13 @@ public class m_cont : MonoBehaviour {
 	/// Opens the Android share sheet with a plain-text ACTION_SEND intent started from the current
 	/// Unity activity; this only works on an Android device.
 	/// </summary>
-	static void ShareText( string subject )
+	static void ShareText( string text )
 	{
 		using(var intentClass = new AndroidJavaClass( "android.content.Intent" ))
 		using(var sendIntent = new AndroidJavaObject( "android.content.Intent", intentClass.GetStatic<string>("ACTION_SEND") ))
 		{
 			sendIntent.Call<AndroidJavaObject>( "setType", "text/plain" );
-			sendIntent.Call<AndroidJavaObject>( "putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), subject );
+			sendIntent.Call<AndroidJavaObject>( "putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text );
 			
 			using(var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using(var activity = unityClass.GetStatic<AndroidJavaObject>("currentActivity"))
